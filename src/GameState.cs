@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Static, so the state is shared across scenes and instances.
+/// </summary>
+[Serializable]
+public class GameState
+{
+    public static State gameState;
+}

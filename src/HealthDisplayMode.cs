@@ -1,0 +1,5 @@
+public enum HealthDisplayMode
+{
+    Hearts,
+    ProgressBar
+}

@@ -1,0 +1,6 @@
+public enum RobeTypes
+{
+    None,
+    White,
+    Blue
+}

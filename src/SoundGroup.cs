@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct SoundGroup
+{
+    public string name;
+    public AudioClip audioClip;
+}

@@ -1,0 +1,7 @@
+public enum State
+{
+    isGame,
+    isPause,
+    isLoading,
+    isMiniGame
+}

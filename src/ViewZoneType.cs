@@ -1,0 +1,6 @@
+public enum ViewZoneType
+{
+    Trigger,
+    MeleeAttack,
+    RangedAttack
+}
