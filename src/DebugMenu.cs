@@ -6,7 +6,18 @@ public class DebugMenu : MonoBehaviour
 
     void Awake()
     {
-        // Hides this whole object, not uiPanel; Start waits until reactivated.
-        gameObject.SetActive(false);
+        // Hides only uiPanel; the debug key shows and hides it.
+        uiPanel.SetActive(false);
+        InputService.OnDebugMenuTriggerPressed += TogglePanel;
+    }
+
+    void OnDestroy()
+    {
+        InputService.OnDebugMenuTriggerPressed -= TogglePanel;
+    }
+
+    void TogglePanel()
+    {
+        uiPanel.SetActive(!uiPanel.activeSelf);
     }
 }

@@ -45,7 +45,7 @@ public class Journal : MonoBehaviour
     private void Update()
     {
         // The journal does not react outside gameplay or while a dialogue is open.
-        if (GameState.gameState != GameStates.Play || DialogueManager.Instance.IsActive) return;
+        if (GameState.gameState != State.isGame || DialogueManager.Instance.IsActive) return;
         
         // The open key toggles the window, so pressing it again closes the journal.
         if (openJournal.action.triggered)

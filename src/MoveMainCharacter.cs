@@ -49,9 +49,11 @@ public class MoveMainCharacter : MonoBehaviour
         mainCharacter.transform.position = gameRoom.position;
         // Scale is reset to 1,1,1 when leaving, clearing any sprite flip applied in the boss room.
         mainCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
-        // The boss and its health bar are not deactivated here, unlike on entry.
+        // The boss and its health bar are deactivated here, as entry activates them.
         healthController.SetActive(true);
         healthProgressBarController.SetActive(false);
+        healthBossProgressBarController.SetActive(false);
+        boss.SetActive(false);
         attackController.SetActive(false);
         attackList.SetActive(false);
     }

@@ -1,4 +1,3 @@
-using Assets.Scripts.Enums;
 using UnityEngine;
 
 public class RobeChanger : MonoBehaviour, IInteractable

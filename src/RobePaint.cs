@@ -1,14 +1,13 @@
-using Assets.Scripts.Enums;
 using UnityEngine;
 
 public class RobePaint : RobeChanger
 {
     /// <summary>
-    /// Paint also needs the player to be out of the white robe.
+    /// Paint also needs the player to be in the white robe.
     /// </summary>
     public override bool CanInteract()
     {
         RobeTypes robeTypeMain = MainCharacterParameters.Instance.GetRobeType();
-        return robeTypeMain != robeType && robeTypeMain != RobeTypes.White;
+        return robeTypeMain != robeType && robeTypeMain == RobeTypes.White;
     }
 }
