@@ -29,7 +29,7 @@ public abstract class World
     }
 
     protected static GameObject Find(string name) =>
-        UnityEngine.Object.FindObjectsByType<Transform>(FindObjectsSortMode.None)
+        UnityEngine.Object.FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None)
             .Select(t => t.gameObject).FirstOrDefault(g => g.name == name)
         ?? throw new InvalidOperationException("no object " + name);
 

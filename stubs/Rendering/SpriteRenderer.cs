@@ -1,0 +1,21 @@
+// Stand-in for Renderer and SpriteRenderer: holders of what the screen would draw.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public bool flipX;
+        public Color color = new Color(1f, 1f, 1f, 1f);
+    }
+}
