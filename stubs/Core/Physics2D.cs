@@ -212,11 +212,12 @@ namespace UnityEngine
             }
         }
 
-        // To every Behaviour (enabled or not) of an existing, active GameObject.
+        // To every Behaviour (enabled or not) of an existing GameObject: an enter only while it is active,
+        // an exit also when the object has just been deactivated (its overlaps end with it).
         private static void Send(Collider2D to, Collider2D other, string message)
         {
             GameObject go = to._gameObject;
-            if (!go._destroyed && go.activeInHierarchy)
+            if (!go._destroyed && (go.activeInHierarchy || message == "OnTriggerExit2D"))
             {
                 Engine.SendMessage(go, message, other, true);
             }
