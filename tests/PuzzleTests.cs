@@ -190,7 +190,9 @@ public class PuzzleTests : World
         Engine.Run(3f);
         Press(Controls.Reload);
         Assert.Equal("Предмета \"Батарейка\" нет в инвентаре", Note);
-        Assert.True(Find<Image>("FlashlightCharge").fillAmount < 1f);
+        // The charge keeps running down from where it was.
+        Engine.Run(1.1f);
+        Assert.True(Find<Image>("FlashlightCharge").fillAmount < 0.7f);
         Assert.Empty(Engine.Errors);
     }
 
