@@ -1,5 +1,5 @@
 // Names to type in Level1 (goto NAME / click NAME), by job of JOBS.md:
-//  1 Walk: Spawn, TileFloor, WoodFloor (move X Y, hold Sprint / release Sprint)
+//  1 Walk: Spawn, TileFloor, WoodFloor, ConcreteFloor (Corridor) (move X Y, hold Sprint / release Sprint)
 //  2 Interact: any interactable below; the hint is Hint
 //  3 Pick up: Canister, Battery, Picklock, Solvent, Instruction, Explosive (Storage), RoomKey (KeyRoom),
 //    Photo (after the memory puzzle); the slots appear under InventoryBar

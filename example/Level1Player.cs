@@ -29,8 +29,7 @@ public static partial class Level1
 
         var surfaces = Make.Add<SurfaceDetector>(player);
         concrete = Surface("Concrete", "FootstepsConcrete", "FootstepsConcreteRun");
-        var footsteps = Make.Add<FootstepController>(player,
-            ("defaultSurface", concrete), ("detector", surfaces));
+        var footsteps = Make.Add<FootstepController>(player, ("defaultSurface", concrete), ("detector", surfaces));
         movement = Make.Add<MainCharacterMovement>(player, ("movement", Controls.Ref(Controls.Move)),
             ("sprint", Controls.Ref(Controls.Sprint)), ("footsteps", footsteps));
         Make.Add<CheckRoomChanged>(player);

@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
+using UnityEngine.U2D.Animation;
 using UnityEngine.UI;
 
 /// <summary>
@@ -21,6 +22,8 @@ public static class Game
         new Dictionary<GameObject, (string, GameObject)>(ReferenceEqualityComparer.Instance);
     private static readonly Dictionary<TMP_Text, string> texts =
         new Dictionary<TMP_Text, string>(ReferenceEqualityComparer.Instance);
+    private static readonly Dictionary<Component, string> looks =
+        new Dictionary<Component, string>(ReferenceEqualityComparer.Instance);
     private static int soundsSeen;
     private static float? health;
     private static Vector3? playerAt;
@@ -228,6 +231,7 @@ public static class Game
             Console.WriteLine("scene " + loadedScene);
             loadedScene = null;
             texts.Clear();
+            looks.Clear();
         }
         else
         {
@@ -241,6 +245,7 @@ public static class Game
         }
 
         PrintTexts();
+        PrintLooks();
         PrintSounds();
 
         HealthService hs = HealthService.Instance;
@@ -331,6 +336,39 @@ public static class Game
         foreach (KeyValuePair<TMP_Text, string> entry in current)
         {
             texts[entry.Key] = entry.Value;
+        }
+    }
+
+    /// <summary>
+    /// Images, sprites and skins that changed while shown: their sprite, fill, or "off".
+    /// </summary>
+    private static void PrintLooks()
+    {
+        var current = new Dictionary<Component, string>(ReferenceEqualityComparer.Instance);
+        foreach (Image i in UnityEngine.Object.FindObjectsByType<Image>(FindObjectsSortMode.None))
+        {
+            current[i] = !i.enabled ? "off" : (i.sprite != null ? i.sprite.name : "blank")
+                + (i.fillAmount < 1f ? " fill " + Number(i.fillAmount) : "");
+        }
+        foreach (SpriteRenderer r in UnityEngine.Object.FindObjectsByType<SpriteRenderer>(FindObjectsSortMode.None))
+        {
+            current[r] = !r.enabled ? "off" : r.sprite != null ? r.sprite.name : "blank";
+        }
+        foreach (SpriteLibrary l in UnityEngine.Object.FindObjectsByType<SpriteLibrary>(FindObjectsSortMode.None))
+        {
+            current[l] = l.spriteLibraryAsset != null ? "skin " + l.spriteLibraryAsset.name : "no skin";
+        }
+        foreach (KeyValuePair<Component, string> entry in current)
+        {
+            if (looks.TryGetValue(entry.Key, out string before) && before != entry.Value)
+            {
+                Console.WriteLine("image " + entry.Key.gameObject.name + ": " + entry.Value);
+            }
+        }
+        looks.Clear();
+        foreach (KeyValuePair<Component, string> entry in current)
+        {
+            looks[entry.Key] = entry.Value;
         }
     }
 

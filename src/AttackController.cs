@@ -82,6 +82,13 @@ public class AttackController : MonoBehaviour
         _initialScaleX = _playerTransform.localScale.x;
     }
 
+    private void OnDestroy()
+    {
+        InputService.OnLightAttackPressed -= OnLightAttackPressed;
+        InputService.OnHeavyAttackPressed -= OnHeavyAttackPressed;
+        InputService.OnShockAttackPressed -= OnShockAttackPressed;
+    }
+
     private void Update()
     {
         UpdateCooldownProgressBars();

@@ -13,7 +13,11 @@ public class InteractionDetector : MonoBehaviour
     /// <summary>
     /// An interact press only affects the object currently tracked as in range.
     /// </summary>
-    private void Awake() => InputService.OnInteractPressed += () => _interactableInRange?.Interact(mainCharacter, hint);
+    private void Awake() => InputService.OnInteractPressed += Interact;
+
+    private void OnDestroy() => InputService.OnInteractPressed -= Interact;
+
+    private void Interact() => _interactableInRange?.Interact(mainCharacter, hint);
     
     private void OnTriggerEnter2D(Collider2D collision)
     {
