@@ -1,37 +1,4 @@
-// Names to type in Level1 (goto NAME / click NAME), by job of JOBS.md:
-//  1 Walk: Spawn, TileFloor, WoodFloor, ConcreteFloor (Corridor) (move X Y, hold Sprint / release Sprint)
-//  2 Interact: any interactable below; the hint is Hint
-//  3 Pick up: Canister, Battery, Picklock, Solvent, Instruction, Explosive (Storage), RoomKey (KeyRoom),
-//    Photo (after the memory puzzle); the slots appear under InventoryBar
-//  4 Notes: Note1, Note2, BasementNote, WardNote; viewer NoteImage with button CloseNote;
-//    press Journal / CloseJournal; JournalWindow lists buttons 0, 1, ... (click 0)
-//  5 Goals: GoalStart (at Spawn, read Note1), GoalGenerator (fix the Generator), GoalDoctor (at Elevator3,
-//    done in DoctorZone); notification zones WhisperZone, CodeHint; GoalPanel/GoalText, NotificationPanel/NotificationText
-//  6 Health: Hearts (Heart1..3), HealthBar in the boss room; healing at GasBottle
-//  7 Ghosts: BlueGhost (appears at ElectricalPanel), RedGhostSpawner then CorridorMiddle (RedGhost passes),
-//    WardGhost1/WardGhost2 in WardZone (after ElectroPanel opens their wards)
-//  8 Robes: WhiteShirt (Storage), DriedPaint, Solvent, BluePaint (PaintRoom)
-//  9 Elevator: Canister, Generator, Elevator1..3, buttons Floor1, Floor2, Floor3
-// 10 Code lock: CodeHint, CodeLock, buttons DigitPlus1..4 / DigitMinus1..4 (code 2019), CodeDoor -> ArchiveEntry;
-//    ServiceDoor is locked until the hangman is solved
-// 11 Hangman: ElectricalPanel, letter buttons LetterI LetterD LetterE LetterA LetterL (the word ИДЕАЛ)
-//    and LetterO LetterK LetterR LetterS LetterT LetterM LetterN; Cell1..5, RatHead RatBody RatPaws RatTail RatEars
-// 12 Memory: Table, button MemoryStart, slot buttons Slot1..5 (items SlotNBear/Ball/Doll/Car/Cube), GoodNPC, Photo
-// 13 Boy: BoyGame, buttons Cat Dog Cow Duck (AnimalRulesText tells the order), BoyDialogue, GasBottle, GasValve, BasementNote
-// 14 Electro shield: ElectroPanel, buttons ShieldButton1..3, WardDoor1..3, WardNote, WardBattery, WardGhost1..2
-// 15 Flashlight: press Flash / Reload, mouse X Y; Beam, FlashlightBar; Battery
-// 16 Hiding: Wardrobe
-// 17 Boss: BossDoor (dialogue, then the boss room), Boss, BossRoomEntry, press LightAttack / HeavyAttack / ShockAttack,
-//    BossHealthBar, AttackBars, Syringe(Clone); after the fight AfterBoss
-// 18 Debug: press DebugMenuTrigger; DebugPanel/DebugTreeText (the tree shows during the fight)
-// 19 Dialogues: Nurse (+10 affinity), GoodNPC (+20), BoyDialogue (+30), Patient (+20), TapeRecorder (+20),
-//    DriedPaint (while no solvent is held); press DialogueNext; DialoguePanel/DialogueSpeaker/DialogueLine
-// 20 Endings: Patient (gives the bomb and its instruction), TapeRecorder (the experiment's details),
-//    FinalDoor (at AfterBoss, shown after BossDoor), EndingDialogue1..4, EndScreen/EndText, EndQuit
-// 21 Menus: Start, Quit (MainMenu), press Pause, Continue, PauseQuit, Restart (DeathMenu); Fade
-// 22 Sound: BoilerRoom (silences the music), Chapel
-// 23 Cameras: MapCamera, MainCamera, VirtualCamera; rooms Lobby Storage Corridor ElectricalRoom CodeRoom KeyRoom
-//    BoilerRoom ElevatorHall1 ElevatorHall2 Playroom BoyRoom PaintRoom Chapel ElevatorHall3 WardHall Office BossHall BossRoom
+// The names to type (goto NAME / click NAME) are listed by job in README.md.
 using System.Collections.Generic;
 using TMPro;
 using Unity.Cinemachine;
