@@ -41,18 +41,8 @@ namespace UnityEngine
 
         public bool GetBool(string name)
         {
-            return GetBool(StringToHash(name));
-        }
-
-        public bool GetBool(int id)
-        {
             bool value;
-            return bools.TryGetValue(id, out value) && value;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            SetFloat(StringToHash(name), value);
+            return bools.TryGetValue(StringToHash(name), out value) && value;
         }
 
         public void SetFloat(int id, float value)
@@ -62,25 +52,16 @@ namespace UnityEngine
 
         public float GetFloat(string name)
         {
-            return GetFloat(StringToHash(name));
-        }
-
-        public float GetFloat(int id)
-        {
             float value;
-            return floats.TryGetValue(id, out value) ? value : 0f;
+            floats.TryGetValue(StringToHash(name), out value);
+            return value;
         }
 
         // Starts the trigger's clip if the host gave one; otherwise nothing plays.
         public void SetTrigger(string name)
         {
-            SetTrigger(StringToHash(name));
-        }
-
-        public void SetTrigger(int id)
-        {
             Clip clip;
-            if (clips.TryGetValue(id, out clip))
+            if (clips.TryGetValue(StringToHash(name), out clip))
             {
                 current = clip;
                 time = 0f;
@@ -101,10 +82,10 @@ namespace UnityEngine
         {
             if (current == null)
             {
-                return new AnimatorStateInfo(null, 0f, 0f);
+                return new AnimatorStateInfo(null, 0f);
             }
             float normalized = current.length > 0f ? time / current.length : 1f;
-            return new AnimatorStateInfo(current.state, normalized, current.length);
+            return new AnimatorStateInfo(current.state, normalized);
         }
 
         private void Update()
@@ -147,16 +128,13 @@ namespace UnityEngine
     {
         private readonly string stateName;
 
-        internal AnimatorStateInfo(string stateName, float normalizedTime, float length)
+        internal AnimatorStateInfo(string stateName, float normalizedTime)
         {
             this.stateName = stateName;
             this.normalizedTime = normalizedTime;
-            this.length = length;
         }
 
         public float normalizedTime { get; }
-
-        public float length { get; }
 
         public bool IsName(string name)
         {

@@ -4,12 +4,11 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         // Stub-only: the host makes placeholder clips by name.
-        public AudioClip(string name, float length = 1f)
+        public AudioClip(string name)
         {
             this.name = name;
-            this.length = length;
         }
 
-        public float length { get; }
+        public float length => 1f;
     }
 }

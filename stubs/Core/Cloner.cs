@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;
@@ -12,17 +11,15 @@ namespace UnityEngine
 {
     public static class Inspector
     {
-        // Sets a field by name (any visibility, searching base types; an auto-property's backing field by the
-        // property's name). A GameObject given for a component field means its component of that type.
-        public static T Set<T>(T target, string field, object value)
+        // Sets a field by name (any visibility, searching base types).
+        public static void Set(object target, string field, object value)
         {
             FieldInfo info = Find(target.GetType(), field);
             if (info == null)
             {
                 throw new ArgumentException(target.GetType().Name + " has no field '" + field + "'");
             }
-            info.SetValue(target, Convert(value, info.FieldType, field));
-            return target;
+            info.SetValue(target, value);
         }
 
         private static FieldInfo Find(Type type, string field)
@@ -30,7 +27,7 @@ namespace UnityEngine
             for (Type t = type; t != null; t = t.BaseType)
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                FieldInfo info = t.GetField(field, flags) ?? t.GetField("<" + field + ">k__BackingField", flags);
+                FieldInfo info = t.GetField(field, flags);
                 if (info != null)
                 {
                     return info;
@@ -38,91 +35,18 @@ namespace UnityEngine
             }
             return null;
         }
-
-        private static object Convert(object value, Type type, string field)
-        {
-            if (value == null)
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
-            if (type.IsInstanceOfType(value))
-            {
-                return value;
-            }
-            if (typeof(Component).IsAssignableFrom(type) && value is GameObject go)
-            {
-                Component c = go.GetComponent(type);
-                if (c == null)
-                {
-                    throw new ArgumentException(go.name + " has no " + type.Name + " for field '" + field + "'");
-                }
-                return c;
-            }
-            if (type == typeof(GameObject) && value is Component component)
-            {
-                return component.gameObject;
-            }
-            if (type == typeof(Vector2) && value is Vector3 v3)
-            {
-                return (Vector2)v3;
-            }
-            if (type == typeof(Vector3) && value is Vector2 v2)
-            {
-                return (Vector3)v2;
-            }
-            if (type.IsArray && value is IEnumerable items)
-            {
-                List<object> list = new List<object>();
-                foreach (object item in items)
-                {
-                    list.Add(Convert(item, type.GetElementType(), field));
-                }
-                Array array = Array.CreateInstance(type.GetElementType(), list.Count);
-                for (int i = 0; i < list.Count; i++)
-                {
-                    array.SetValue(list[i], i);
-                }
-                return array;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value is IEnumerable elements)
-            {
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (object item in elements)
-                {
-                    list.Add(Convert(item, type.GetGenericArguments()[0], field));
-                }
-                return list;
-            }
-            if (type.IsEnum)
-            {
-                return value is string s ? Enum.Parse(type, s) : Enum.ToObject(type, value);
-            }
-            if (type.IsPrimitive)
-            {
-                return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-            }
-            throw new ArgumentException("Cannot set field '" + field + "' of type " + type.Name + " to a " + value.GetType().Name);
-        }
     }
 
     internal static class Cloner
     {
         // Copies the whole hierarchy; references into it point at the copies. Awake/OnEnable run after the copy.
-        internal static T Clone<T>(T original, Transform parent, bool setWorld, Vector3 position, Quaternion rotation) where T : Object
+        internal static GameObject Clone(GameObject source, Transform parent, bool setWorld, Vector3 position, Quaternion rotation)
         {
-            if (!original)
+            if (!source)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, map);
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
             Engine.Suspend();
             GameObject root = null;
             try
@@ -153,7 +77,7 @@ namespace UnityEngine
             {
                 Engine.Resume(root ?? source);
             }
-            return (T)map[original];
+            return root;
         }
 
         private static GameObject CreateTree(GameObject source, Dictionary<object, object> map, List<(Component from, Component to)> pairs)

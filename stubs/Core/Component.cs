@@ -12,12 +12,6 @@ namespace UnityEngine
 
         public Transform transform => _gameObject.transform;
 
-        public string tag
-        {
-            get => _gameObject.tag;
-            set => _gameObject.tag = value;
-        }
-
         public bool CompareTag(string tag)
         {
             return _gameObject.CompareTag(tag);
@@ -28,14 +22,10 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
-            return _gameObject.TryGetComponent(out component);
+            component = GetComponent<T>();
+            return component != null;
         }
 
         public T[] GetComponents<T>()
@@ -43,24 +33,14 @@ namespace UnityEngine
             return _gameObject.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            return _gameObject.GetComponentInChildren<T>(includeInactive);
+            return _gameObject.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return _gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            _gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            _gameObject.SendMessage(methodName, value);
+            return _gameObject.GetComponentsInChildren<T>();
         }
     }
 
@@ -83,8 +63,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => _onEnableRun;
     }
 
     public class MonoBehaviour : Behaviour
@@ -113,12 +91,7 @@ namespace UnityEngine
 
         public void CancelInvoke()
         {
-            Engine.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvoke(this, methodName);
+            Engine.CancelInvoke(this);
         }
     }
 

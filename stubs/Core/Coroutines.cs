@@ -3,11 +3,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
 
@@ -17,14 +13,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _routine;
         internal bool _done;
         internal int _yieldFrame;
         internal float _resumeAt;
-        internal Coroutine _waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {

@@ -43,7 +43,6 @@ namespace UnityEngine
         internal static bool _inFixedStep;
 
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;

@@ -56,7 +56,6 @@ namespace UnityEngine
             s_fixedAccumulator = 0.0;
             PhysicsWorld2D.Clear();
             Time.time = 0f;
-            Time.unscaledTime = 0f;
             Time._deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;
             Time._inFixedStep = false;
@@ -111,7 +110,6 @@ namespace UnityEngine
             {
                 Time.frameCount++;
                 Time.unscaledDeltaTime = dt;
-                Time.unscaledTime += dt;
                 Time._deltaTime = dt * Time.timeScale;
                 Time.time += Time._deltaTime;
 
@@ -221,18 +219,12 @@ namespace UnityEngine
             {
                 throw new InvalidOperationException("AddComponent on a destroyed GameObject: " + go._name);
             }
-            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-            {
-                throw new ArgumentException("Cannot add a component of type " + type);
-            }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                Type needed = require.m_Type0;
+                if (go.GetComponent(needed) == null)
                 {
-                    if (needed != null && !needed.IsAbstract && !needed.IsInterface && go.GetComponent(needed) == null)
-                    {
-                        AddComponent(go, needed);
-                    }
+                    AddComponent(go, needed);
                 }
             }
             Component c = CreateComponent(go, type);
@@ -380,11 +372,7 @@ namespace UnityEngine
             object[] args = parameters.Length == 0 ? null : new[] { hasArg ? arg : null };
             try
             {
-                object result = method.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb)
-                {
-                    StartCoroutine(mb, routine);
-                }
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -444,10 +432,6 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (co._waitFor != null)
-            {
-                return co._waitFor._done;
-            }
             return Time.time >= co._resumeAt - TimeTolerance;
         }
 
@@ -470,19 +454,10 @@ namespace UnityEngine
             }
             object current = co._routine.Current;
             co._yieldFrame = Time.frameCount;
-            co._waitFor = null;
             co._resumeAt = 0f;
             if (current is WaitForSeconds wait)
             {
                 co._resumeAt = Time.time + wait._seconds;
-            }
-            else if (current is Coroutine other)
-            {
-                co._waitFor = other;
-            }
-            else if (current is IEnumerator nested)
-            {
-                co._waitFor = StartCoroutine(co._owner, nested);
             }
         }
 
@@ -516,9 +491,9 @@ namespace UnityEngine
             s_invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.time + delay });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            s_invokes.RemoveAll(p => p.owner == (object)owner && (method == null || p.method == method));
+            s_invokes.RemoveAll(p => p.owner == (object)owner);
         }
 
         // --- destruction and finding ---
@@ -527,11 +502,6 @@ namespace UnityEngine
         {
             if (!obj)
             {
-                return;
-            }
-            if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead.");
                 return;
             }
             if (s_inStep)
@@ -582,14 +552,11 @@ namespace UnityEngine
                     }
                 }
             }
-            else if (obj is Component component)
-            {
-                DestroyComponent(component);
-                component._gameObject._components.Remove(component);
-            }
             else
             {
-                obj._destroyed = true;
+                Component component = (Component)obj;
+                DestroyComponent(component);
+                component._gameObject._components.Remove(component);
             }
         }
 
@@ -620,21 +587,10 @@ namespace UnityEngine
             }
         }
 
-        // Components (or GameObjects) of type T on active (or all) GameObjects, in creation order.
+        // Components of type T on active (or all) GameObjects, in creation order.
         internal static List<T> FindObjects<T>(bool includeInactive) where T : Object
         {
             List<T> found = new List<T>();
-            if (typeof(T) == typeof(GameObject))
-            {
-                foreach (GameObject go in s_objects)
-                {
-                    if (includeInactive || go.activeInHierarchy)
-                    {
-                        found.Add((T)(Object)go);
-                    }
-                }
-                return found;
-            }
             foreach (Component c in s_components)
             {
                 if (c is T t && !c._destroyed && (includeInactive || c._gameObject.activeInHierarchy))

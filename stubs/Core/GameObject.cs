@@ -12,10 +12,6 @@ namespace UnityEngine
         private string _tag = "Untagged";
         private readonly Transform _transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             _name = name;
@@ -24,8 +20,6 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-
-        public GameObject gameObject => this;
 
         public string tag
         {
@@ -69,11 +63,6 @@ namespace UnityEngine
             return (T)Engine.AddComponent(this, typeof(T));
         }
 
-        public Component AddComponent(Type componentType)
-        {
-            return Engine.AddComponent(this, componentType);
-        }
-
         public T GetComponent<T>()
         {
             return (T)(object)GetComponent(typeof(T));
@@ -91,12 +80,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -104,17 +87,17 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(this, found, true, includeInactive);
+            Collect(this, found, true, false);
             return found.Count > 0 ? found[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(this, found, true, includeInactive);
+            Collect(this, found, true, false);
             return found.ToArray();
         }
 
@@ -146,30 +129,12 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, null, false);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.SendMessage(this, methodName, value, true);
-        }
-
         // The first active GameObject with that tag.
         public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject go in Engine.s_objects)
             {
                 if (go._tag == tag && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        // The first active GameObject with that name.
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.s_objects)
-            {
-                if (go._name == name && go.activeInHierarchy)
                 {
                     return go;
                 }

@@ -1,13 +1,11 @@
 // Stand-in for the engine's base object: a name, destruction (destroyed objects compare equal to null), copying and finding.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum FindObjectsSortMode
     {
-        None,
-        InstanceID
+        None
     }
 
     public enum FindObjectsInactive
@@ -76,34 +74,19 @@ namespace UnityEngine
             return _id;
         }
 
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return Cloner.Clone(original, parent, true, position, rotation);
         }
 
         // Deferred to the end of the frame inside Engine.Step, immediate outside it.
@@ -112,13 +95,9 @@ namespace UnityEngine
             Engine.Destroy(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
+        public static void DontDestroyOnLoad(GameObject target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?._gameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject._keepOnLoad = true;
-            }
+            target.transform.root.gameObject._keepOnLoad = true;
         }
 
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
@@ -129,12 +108,6 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsInactive inactive, FindObjectsSortMode sortMode) where T : Object
         {
             return Engine.FindObjects<T>(inactive == FindObjectsInactive.Include).ToArray();
-        }
-
-        public static T FindFirstObjectByType<T>() where T : Object
-        {
-            List<T> found = Engine.FindObjects<T>(false);
-            return found.Count > 0 ? found[0] : null;
         }
     }
 }

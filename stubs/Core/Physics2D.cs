@@ -19,18 +19,11 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         [SerializeField] private bool m_IsTrigger;
-        [SerializeField] private Vector2 m_Offset;
 
         public bool isTrigger
         {
             get => m_IsTrigger;
             set => m_IsTrigger = value;
-        }
-
-        public Vector2 offset
-        {
-            get => m_Offset;
-            set => m_Offset = value;
         }
 
         // The Rigidbody2D on this GameObject or the nearest parent.
@@ -61,7 +54,7 @@ namespace UnityEngine
             float maxY = float.MinValue;
             foreach (Vector2 point in points)
             {
-                Vector3 p = transform.TransformPoint(point + offset);
+                Vector3 p = transform.TransformPoint(point);
                 minX = Math.Min(minX, p.x);
                 minY = Math.Min(minY, p.y);
                 maxX = Math.Max(maxX, p.x);
@@ -83,7 +76,7 @@ namespace UnityEngine
 
         internal override (float, float, float, float) WorldBounds()
         {
-            Vector3 centre = transform.TransformPoint(offset);
+            Vector3 centre = transform.position;
             Vector3 scale = transform.lossyScale;
             float r = m_Radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
             return (centre.x - r, centre.y - r, centre.x + r, centre.y + r);

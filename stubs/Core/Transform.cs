@@ -42,29 +42,13 @@ namespace UnityEngine
             set => _localRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         // Scales multiplied up the hierarchy (rotation ignored).
         public Vector3 lossyScale => (object)_parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
-        public Transform parent
-        {
-            get => _parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => _parent;
 
         public Transform root => (object)_parent == null ? this : _parent.root;
 
-        public int childCount => _children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return _children[index];
-        }
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -84,20 +68,12 @@ namespace UnityEngine
             return b == 0f ? 0f : a / b;
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if ((object)parent == _parent)
             {
                 return;
             }
-            Vector3 worldPosition = position;
-            Quaternion worldRotation = rotation;
-            Vector3 worldScale = lossyScale;
             bool before = _gameObject.activeInHierarchy;
             if ((object)_parent != null)
             {
@@ -107,13 +83,6 @@ namespace UnityEngine
             if ((object)parent != null)
             {
                 parent._children.Add(this);
-            }
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-                Vector3 parentScale = (object)parent == null ? Vector3.one : parent.lossyScale;
-                _localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
             Engine.HierarchyChanged(_gameObject, before);
         }

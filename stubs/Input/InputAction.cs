@@ -17,10 +17,9 @@ namespace UnityEngine.InputSystem
         private bool inProgress;
 
         public event Action<CallbackContext> started;
-        public event Action<CallbackContext> performed;
         public event Action<CallbackContext> canceled;
 
-        public InputAction(string name = null)
+        public InputAction(string name)
         {
             this.name = name;
             All.Add(this);
@@ -65,29 +64,7 @@ namespace UnityEngine.InputSystem
             {
                 return default(T);
             }
-            object result;
-            if (typeof(T) == typeof(Vector2))
-            {
-                result = value;
-            }
-            else if (typeof(T) == typeof(float))
-            {
-                result = pressed ? 1f : Mathf.Sqrt(value.x * value.x + value.y * value.y);
-            }
-            else if (typeof(T) == typeof(bool))
-            {
-                result = IsPressed();
-            }
-            else
-            {
-                throw new InvalidOperationException("InputAction stand-in reads only float, bool or Vector2, not " + typeof(T).Name);
-            }
-            return (T)result;
-        }
-
-        public override string ToString()
-        {
-            return name;
+            return (T)(object)value;
         }
 
         // Device side (InputDevice).
@@ -103,7 +80,6 @@ namespace UnityEngine.InputSystem
                 inProgress = true;
                 Raise(started);
             }
-            Raise(performed);
         }
 
         internal void End()
@@ -127,25 +103,12 @@ namespace UnityEngine.InputSystem
         {
             if (handler != null)
             {
-                handler(new CallbackContext(this));
+                handler(default);
             }
         }
 
         public struct CallbackContext
         {
-            private readonly InputAction source;
-
-            internal CallbackContext(InputAction source)
-            {
-                this.source = source;
-            }
-
-            public InputAction action => source;
-
-            public T ReadValue<T>()
-            {
-                return source.ReadValue<T>();
-            }
         }
     }
 }

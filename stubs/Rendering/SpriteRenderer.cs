@@ -8,7 +8,6 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set { m_Enabled = value; }
         }
     }
 
@@ -16,6 +15,5 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public bool flipX;
-        public Color color = new Color(1f, 1f, 1f, 1f);
     }
 }
