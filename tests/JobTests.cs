@@ -340,11 +340,15 @@ public class JobTests : World, IDisposable
         Assert.True(At.x > at.x);
 
         InputDevice.SetValue(Controls.Move, Vector2.zero);
+        GoTo("Battery");
         HealthService.Instance.Kill();
         Click("Restart");
         Assert.Equal("Level1", Scene);
         Assert.Equal("♥♥♥", Hearts);
         Assert.Equal(Pos("Spawn"), At);
+        // What was in reach at death stays in the old level.
+        Use("Picklock");
+        Assert.Equal(new[] { "0:Picklock" }, Slots);
     }
 
     // Job 22
