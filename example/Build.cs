@@ -90,6 +90,14 @@ public static class Build
     }
 
     /// <summary>
+    /// A button's caption: a text under it, named after it.
+    /// </summary>
+    public static void Label(Button button, string text)
+    {
+        Text(button.name + "Label", button.transform, text);
+    }
+
+    /// <summary>
     /// A trigger collider w x h: a box of that size, a circle of diameter w, or a rectangle of points.
     /// </summary>
     public static T Trigger<T>(GameObject go, float w, float h) where T : Collider2D

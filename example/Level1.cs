@@ -133,8 +133,8 @@ public static partial class Level1
         pause = Make.Add<PauseMenu>(Make.Obj("Pause"), ("pauseMenuUI", pausePanel),
             ("gameUI", hud.gameObject), ("journalUI", journalWindow),
             ("inputActionPause", Controls.Ref(Controls.Pause)), ("mainCharacterMovement", movement));
-        Label(Make.Button("Continue", pausePanel.transform, pause.ContinueGame), "Продолжить");
-        Label(Make.Button("PauseQuit", pausePanel.transform, pause.QuitGame), "Выйти");
+        Make.Label(Make.Button("Continue", pausePanel.transform, pause.ContinueGame), "Продолжить");
+        Make.Label(Make.Button("PauseQuit", pausePanel.transform, pause.QuitGame), "Выйти");
 
         GameObject debugPanel = Make.Obj("DebugPanel", canvas, active: false);
         debugText = Make.Text("DebugTreeText", debugPanel.transform);
@@ -157,11 +157,6 @@ public static partial class Level1
     }
 
     // Scene-building shorthands.
-
-    private static void Label(Button button, string text)
-    {
-        Make.Text(button.name + "Label", button.transform, text);
-    }
 
     /// <summary>
     /// A world object with a 1 x 1 trigger, the size of anything the player can stand at.

@@ -107,7 +107,7 @@ public static partial class Level1
     {
         GameObject endScreen = Make.Obj("EndScreen", canvas, active: false);
         TMP_Text endText = Make.Text("EndText", endScreen.transform);
-        Label(Make.Button("EndQuit", endScreen.transform, pause.QuitGame), "Выйти");
+        Make.Label(Make.Button("EndQuit", endScreen.transform, pause.QuitGame), "Выйти");
 
         GameObject endings = Make.Obj("Endings", null, at.x, at.y - 3, active: false);
         string[][] lines =

@@ -168,7 +168,7 @@ public static partial class Level1
         for (int i = 0; i < Animals.Length; i++)
         {
             Button button = Make.Button(Animals[i].name, panel.transform);
-            Label(button, Animals[i].animal);
+            Make.Label(button, Animals[i].animal);
             var trigger = Make.Add<ButtonTrigger>(button.gameObject, ("buttonIndex", i), ("animalName", Animals[i].animal));
             button.onClick.AddListener(trigger.OnClick);
             buttons.Add(trigger);

@@ -9,8 +9,8 @@ public static class Menus
     {
         GameObject canvas = Build.Obj("Canvas");
         var menu = canvas.AddComponent<MainMenu>();
-        Label(Build.Button("Start", canvas.transform, menu.StartGame).transform, "Начать игру");
-        Label(Build.Button("Quit", canvas.transform, menu.QuitGame).transform, "Выйти");
+        Build.Label(Build.Button("Start", canvas.transform, menu.StartGame), "Начать игру");
+        Build.Label(Build.Button("Quit", canvas.transform, menu.QuitGame), "Выйти");
     }
 
     public static void BuildDeathMenu()
@@ -18,11 +18,6 @@ public static class Menus
         GameObject canvas = Build.Obj("Canvas");
         var restart = canvas.AddComponent<Restart>();
         Build.Text("DeathText", canvas.transform, "Вы погибли");
-        Label(Build.Button("Restart", canvas.transform, restart.RestartGame).transform, "Заново");
-    }
-
-    private static void Label(Transform button, string text)
-    {
-        Build.Text(button.name + "Label", button, text);
+        Build.Label(Build.Button("Restart", canvas.transform, restart.RestartGame), "Заново");
     }
 }
