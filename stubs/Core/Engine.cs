@@ -135,13 +135,7 @@ namespace UnityEngine
                     Time._inFixedStep = true;
                     try
                     {
-                        foreach (Behaviour b in Behaviours())
-                        {
-                            if (b._started && b._onEnableRun && !b._destroyed)
-                            {
-                                CallMessage(b, "FixedUpdate");
-                            }
-                        }
+                        Broadcast("FixedUpdate");
                         PhysicsWorld2D.Simulate(Time.fixedDeltaTime);
                     }
                     finally
@@ -150,13 +144,7 @@ namespace UnityEngine
                     }
                 }
 
-                foreach (Behaviour b in Behaviours())
-                {
-                    if (b._started && b._onEnableRun && !b._destroyed)
-                    {
-                        CallMessage(b, "Update");
-                    }
-                }
+                Broadcast("Update");
 
                 foreach (Coroutine co in s_coroutines.ToArray())
                 {
@@ -192,6 +180,18 @@ namespace UnityEngine
                 string scene = s_pendingScene;
                 s_pendingScene = null;
                 LoadScene(scene);
+            }
+        }
+
+        // To every started, live behaviour.
+        private static void Broadcast(string message)
+        {
+            foreach (Behaviour b in Behaviours())
+            {
+                if (b._started && b._onEnableRun && !b._destroyed)
+                {
+                    CallMessage(b, message);
+                }
             }
         }
 

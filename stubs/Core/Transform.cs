@@ -49,7 +49,6 @@ namespace UnityEngine
 
         public Transform root => (object)_parent == null ? this : _parent.root;
 
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = _localPosition + _localRotation * Vector3.Scale(_localScale, point);
