@@ -27,8 +27,6 @@ public class BossFightTests : World
 
     private static bool Moving => Boss.GetComponent<Animator>().GetBool("IsMoving");
 
-    private static int Heard(string sound) => AudioDevice.Played.Count(s => s == sound);
-
     /// <summary>
     /// Through the boss door: its dialogue's end takes the player into the boss room; the player then
     /// stands at `at` before the boss's first frame.

@@ -10,8 +10,7 @@ public class DialogueTests : World
     /// <summary>The player walks to the speaker, talks, and presses DialogueNext `next` times.</summary>
     private static void Talk(string name, int next)
     {
-        GoTo(name);
-        Press(Controls.Interact);
+        Use(name);
         for (int i = 0; i < next; i++)
         {
             Press(Controls.DialogueNext);

@@ -19,10 +19,8 @@ public class JobTests : World, IDisposable
 
     private static Vector3 At => Find("Player").transform.position;
     private static Vector3 Pos(string name) => Find(name).transform.position;
-    private static string Note => Text("NotificationText");
     private static string Sprite(string image) => Find<Image>(image).sprite?.name;
     private static string Drawn(string name) => Find<SpriteRenderer>(name).sprite.name;
-    private static int Heard(string clip) => AudioDevice.Played.Count(s => s == clip);
     private static string Scene => SceneManager.GetActiveScene().name;
 
     private static string Hearts =>
@@ -34,12 +32,6 @@ public class JobTests : World, IDisposable
     private static string[] Cells => Enumerable.Range(1, 5).Select(i => Sprite("Cell" + i)).ToArray();
 
     private static int RatCut => RatParts.Count(p => Find<Image>("Rat" + p + "Cut").enabled);
-
-    private static void Use(string name)
-    {
-        GoTo(name);
-        Press(Controls.Interact);
-    }
 
     private static void PowerElevator()
     {

@@ -209,15 +209,6 @@ public class PuzzleTests : World
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>The player walks to the object and presses Interact.</summary>
-    private static void Use(string name)
-    {
-        GoTo(name);
-        Press(Controls.Interact);
-    }
-
-    private static string Note => Text("NotificationText");
-
     /// <summary>The sprites of the inventory bar's slots, left to right.</summary>
     private static string[] Slots() =>
         Find("InventoryBar").transform.Cast<Transform>().Select(t => t.GetComponent<Image>().sprite.name).ToArray();

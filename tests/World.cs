@@ -44,6 +44,13 @@ public abstract class World
         Engine.Run(0.1f);
     }
 
+    /// <summary>The player walks up to the object and presses Interact.</summary>
+    protected static void Use(string name)
+    {
+        GoTo(name);
+        Press(Controls.Interact);
+    }
+
     protected static void Press(InputAction action)
     {
         InputDevice.Press(action);
@@ -57,6 +64,10 @@ public abstract class World
     }
 
     protected static string Text(string name) => Find<TMPro.TMP_Text>(name).text;
+
+    protected static string Note => Text("NotificationText");
+
+    protected static int Heard(string sound) => AudioDevice.Played.Count(s => s == sound);
 
     protected static bool Shown(string name) => Find(name).activeInHierarchy;
 }
