@@ -5,7 +5,7 @@ public class InteractKeyRoom : MonoBehaviour, IInteractable
     [SerializeField] private Sprite spriteInventory;
     public DialogueTrigger dialogueTrigger;
 
-    public string Name => "Ключ";
+    public string Name => "Ключ от комнаты";
     public Sprite SpriteInventory => spriteInventory;
 
     public bool CanInteract()

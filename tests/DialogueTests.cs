@@ -117,7 +117,7 @@ public class DialogueTests : World
         // Taking the room key turns the nurse's dialogue off.
         GoTo("RoomKey");
         Press(Controls.Interact);
-        Assert.Equal("Предмет \"Ключ\" добавлен в инвентарь", Text("NotificationText"));
+        Assert.Equal("Предмет \"Ключ от комнаты\" добавлен в инвентарь", Text("NotificationText"));
         GoTo("Nurse");
         Assert.False(Shown("Hint"));
         Press(Controls.Interact);

@@ -44,7 +44,14 @@ public class PuzzleTests : World
     [Fact]
     public void PuttingTheToysBackInOrderGivesTheKeyAndThePhotoAndRetiresTheTable()
     {
+        // The room key held first is not the puzzle's key: the table opens and closes as before.
+        Use("RoomKey");
         Use("Table");
+        Press(Controls.Interact);
+        Assert.False(Shown("MemoryPanel"));
+        Assert.True(Shown("Table"));
+
+        Press(Controls.Interact);
         Click("MemoryStart");
         int[] target = ShownToys();
         Assert.DoesNotContain(-1, target);
@@ -77,7 +84,7 @@ public class PuzzleTests : World
         Assert.True(Shown("Photo"));
         Assert.False(Shown("GoodNPC"));
         Assert.Equal("Предмет \"Ключ\" добавлен в инвентарь", Note);
-        Assert.Equal(new[] { "ElectricalKey" }, Slots());
+        Assert.Equal(new[] { "RoomKey", "ElectricalKey" }, Slots());
 
         Press(Controls.Interact);
         Assert.False(Shown("MemoryPanel"));
