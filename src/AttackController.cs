@@ -32,12 +32,15 @@ public class AttackController : MonoBehaviour
     private float _initialScaleX;
     private Coroutine _restoreScaleCoroutine;
     
-    private void Start()
+    private void OnEnable()
     {
         InputService.OnLightAttackPressed += OnLightAttackPressed;
         InputService.OnHeavyAttackPressed += OnHeavyAttackPressed;
         InputService.OnShockAttackPressed += OnShockAttackPressed;
+    }
 
+    private void Start()
+    {
         // Last-use times are set one second before the longest cooldown, so every attack is ready
         // at start. With 1.5, 20 and 10, startTime is Time.time - 21.
         var startTime = Time.time - Mathf.Max(shockCooldown, lightCooldown, heavyCooldown) - 1f;
@@ -82,7 +85,7 @@ public class AttackController : MonoBehaviour
         _initialScaleX = _playerTransform.localScale.x;
     }
 
-    private void OnDestroy()
+    private void OnDisable()
     {
         InputService.OnLightAttackPressed -= OnLightAttackPressed;
         InputService.OnHeavyAttackPressed -= OnHeavyAttackPressed;

@@ -105,6 +105,11 @@ public class BossFightTests : World
         Assert.False(Shown("BossHealthBar"));
         Assert.False(Shown("AttackBars"));
         Assert.True(Shown("Hearts"));
+
+        // Out of the boss room the attack keys do nothing.
+        int lightAttacks = Heard("LightAttack");
+        Hit(Controls.LightAttack, 0.1f);
+        Assert.Equal(lightAttacks, Heard("LightAttack"));
         Assert.Empty(Engine.Errors);
     }
 
