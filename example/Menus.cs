@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The MainMenu and DeathMenu scenes.
@@ -9,8 +10,12 @@ public static class Menus
     {
         GameObject canvas = Build.Obj("Canvas");
         var menu = canvas.AddComponent<MainMenu>();
-        Build.Label(Build.Button("Start", canvas.transform, menu.StartGame), "Начать игру");
-        Build.Label(Build.Button("Quit", canvas.transform, menu.QuitGame), "Выйти");
+        Button start = Build.Button("Start", canvas.transform, menu.StartGame);
+        Build.Add<ButtonMask>(start.gameObject);
+        Build.Label(start, "Начать игру");
+        Button quit = Build.Button("Quit", canvas.transform, menu.QuitGame);
+        Build.Add<ButtonMask>(quit.gameObject);
+        Build.Label(quit, "Выйти");
     }
 
     public static void BuildDeathMenu()
