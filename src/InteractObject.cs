@@ -38,15 +38,12 @@ public class InteractObject : MonoBehaviour, IInteractable
             SoundService.Play(interactSound);
         }
         _playerMovement = interactor.GetComponent<MainCharacterMovement>();
-        // When the viewer is already open, the note is neither shown nor added and the goal is not
-        // completed, yet the object is still destroyed.
-        if (!InteractObjectService.Instance.IsOpened())
+        // While the viewer is open, the note stays in place to be read once the viewer is closed.
+        if (InteractObjectService.Instance.IsOpened()) return;
+        Open();
+        if (!string.IsNullOrEmpty(associatedGoalId) && QuestManager.Instance != null)
         {
-            Open();
-            if (!string.IsNullOrEmpty(associatedGoalId) && QuestManager.Instance != null)
-            {
-                QuestManager.Instance.CompleteGoal(associatedGoalId);
-            }
+            QuestManager.Instance.CompleteGoal(associatedGoalId);
         }
         if (objectActivate) objectActivate.SetActive(true);
         if (objecDeactivate) objecDeactivate.SetActive(false);
