@@ -12,12 +12,12 @@ public class ZoneCompleteGoal : MonoBehaviour
         if (collision.CompareTag("Player"))
         {
             if (triggerOnce && hasTriggered) return;
-            // hasTriggered is set only when a goal is active, so the zone can fire again after a
-            // failed attempt even if completion did not match.
+            // hasTriggered is set only when this zone's goal completes, so the zone fires again
+            // while another goal is active.
             if (QuestManager.Instance != null && QuestManager.Instance.HasActiveGoal())
             {
                 QuestManager.Instance.CompleteGoal(goalId);
-                hasTriggered = true;
+                hasTriggered = !QuestManager.Instance.HasActiveGoal();
             }
         }
     }

@@ -116,6 +116,11 @@ public class JobTests : World, IDisposable
         Assert.True(Shown("NoteImage"));
         Assert.Equal("Note1", Sprite("NoteImage"));
         Assert.Equal(1, Heard("PaperRustle"));
+        Use("Note2");
+        Assert.Equal("Note1", Sprite("NoteImage"));
+        Click("CloseNote");
+        Press(Controls.Interact);
+        Assert.Equal("Note2", Sprite("NoteImage"));
         Click("CloseNote");
         Assert.False(Shown("NoteImage"));
 
@@ -138,6 +143,7 @@ public class JobTests : World, IDisposable
     {
         Assert.True(Shown("GoalPanel"));
         Assert.Equal("Цель: Прочитать записку", Text("GoalText"));
+        GoTo("DoctorZone");
         Use("Note1");
         Assert.False(Shown("GoalPanel"));
         Assert.Equal("Цель выполнена: Прочитать записку", Note);
