@@ -1,6 +1,3 @@
-using UnityEngine;
-
-
 public class DyeDialogueTrigger : DialogueTrigger
 {
     readonly string nameNeedObject = "Растворитель";
