@@ -9,7 +9,6 @@ public class BoyGame : MonoBehaviour, IInteractable
     [SerializeField] private GameObject gamePanelUI;
     [SerializeField] private GameObject boyDialogue;
     private MainCharacterMovement _mainCharacterMovement;
-    private GameObject _interact;
     private GameObject _hint;
     private bool opened;
     private string nameNeedObject = "Сдутый шарик";
@@ -17,7 +16,6 @@ public class BoyGame : MonoBehaviour, IInteractable
     {
         if (CanInteract())
         {
-            _interact = interactor;
             _hint = hint;
             _mainCharacterMovement = interactor.GetComponent<MainCharacterMovement>();
             Lock();

@@ -10,7 +10,6 @@ public class ElectricalPanelLock : MonoBehaviour, IInteractable
    [SerializeField] private GameObject ghost;
    
    private MainCharacterMovement _mainCharacterMovement;
-   private GameObject _interact;
    private GameObject _hint;
    private bool opened = false;
    private bool appearedGhost = false;
@@ -19,7 +18,6 @@ public class ElectricalPanelLock : MonoBehaviour, IInteractable
    {
       if (CanInteract())
       {
-         _interact = interactor;
          _hint = hint;
          _mainCharacterMovement = interactor.GetComponent<MainCharacterMovement>();
          CastleLock();

@@ -19,7 +19,7 @@ public class ElevatorController : MonoBehaviour, IInteractable
     [SerializeField] private GameObject cinemachineCamera;
 
     private MainCharacterMovement _mainCharacterMovement;
-    private GameObject _interact;
+    private GameObject _interactor;
     private GameObject _hint;
     private bool _opened = false;
 
@@ -27,7 +27,7 @@ public class ElevatorController : MonoBehaviour, IInteractable
     {
         if (CanInteract())
         {
-            _interact = interactor;
+            _interactor = interactor;
             _hint = hint;
             _mainCharacterMovement = interactor.GetComponent<MainCharacterMovement>();
             ToggleElevatorMenu();
@@ -62,7 +62,7 @@ public class ElevatorController : MonoBehaviour, IInteractable
     private void MoveToFloor(int floorIndex)
     {
         // Сначала проверяем, не пустая ли ссылка вообще (если игрок выбрал очень быстро)
-        if (_mainCharacterMovement == null || _interact == null)
+        if (_mainCharacterMovement == null || _interactor == null)
         {
             Debug.LogWarning("MoveToFloor вызван, но лифт не инициализирован.");
             ToggleElevatorMenu(); // Закрываем панель на всякий случай
@@ -96,7 +96,7 @@ public class ElevatorController : MonoBehaviour, IInteractable
         MainCharacterParameters.Instance.CurrentFloor = floorIndex;
         ToggleElevatorMenu(); //закрываем меню после выбора
         fadeTransition.SetTrigger("Transition");
-        _interact.transform.position = targetTransform.position;
+        _interactor.transform.position = targetTransform.position;
 
         // The oversize window is switched on at 1.3 s and off at 2 s after the move; both
         // coroutines start now, so the second delay is counted from the same moment, not from the

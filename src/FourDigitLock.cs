@@ -26,7 +26,7 @@ public class FourDigitLock : MonoBehaviour, IInteractable
     private string _checkCode;
     
     private MainCharacterMovement _mainCharacterMovement;
-    private GameObject _interact;
+    private GameObject _interactor;
     private GameObject _hint;
     private bool opened = false;
 
@@ -45,7 +45,7 @@ public class FourDigitLock : MonoBehaviour, IInteractable
             ToggleLock();
             gameObject.SetActive(false);
             door.Open();
-            door.Interact(_interact, _hint);
+            door.Interact(_interactor, _hint);
         }
     }
 
@@ -77,7 +77,7 @@ public class FourDigitLock : MonoBehaviour, IInteractable
     {
         if (CanInteract())
         {
-            _interact = interactor;
+            _interactor = interactor;
             _hint = hint;
             _mainCharacterMovement = interactor.GetComponent<MainCharacterMovement>();
             ToggleLock();

@@ -6,7 +6,6 @@ public class Table : MonoBehaviour, IInteractable
     private string nameNeedObject = "Ключ";
 
     private MainCharacterMovement _mainCharacterMovement;
-    private GameObject _interact;
     private GameObject _hint;
     private bool opened = false;
     
@@ -14,7 +13,6 @@ public class Table : MonoBehaviour, IInteractable
     {
         if (CanInteract())
         {
-            _interact = interactor;
             _hint = hint;
             _mainCharacterMovement = interactor.GetComponent<MainCharacterMovement>();
             Lock();

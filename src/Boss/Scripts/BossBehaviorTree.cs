@@ -36,7 +36,6 @@ namespace Boss.Scripts
         [SerializeField] private bool isStunned = false;
 
         private Node _root;
-        private Node _temp;
 
         /// <summary>
         /// Entering stun resets the whole tree so any running attack, dash or delay restarts from

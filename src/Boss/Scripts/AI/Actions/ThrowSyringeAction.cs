@@ -16,7 +16,6 @@ namespace Boss.Scripts.AI.Actions
 
         private readonly float _spawnHeight;
         private readonly Func<float> _damageGetter;
-        private readonly float _damageMultiplier;
 
         public ThrowSyringeAction(
             GameObject syringePrefab,
