@@ -36,25 +36,25 @@ public class Inventory : MonoBehaviour
 	{
 		// Slot UI objects are named by their running index so that the name matches their position
 		// in listObjects.
-		var objectner = Instantiate(prefabInventoryItem, parentForSlot);
-		objectner.name = _countSlot.ToString();
+		var slotUI = Instantiate(prefabInventoryItem, parentForSlot);
+		slotUI.name = _countSlot.ToString();
 		// Items without a dedicated inventory sprite fall back to the sprite they show in the
 		// world.
-		objectner.GetComponent<Image>().sprite =
+		slotUI.GetComponent<Image>().sprite =
 			ObjectItem.GetComponent<IInteractable>().SpriteInventory == null
 				? ObjectItem.GetComponent<SpriteRenderer>().sprite
 				: ObjectItem.GetComponent<IInteractable>().SpriteInventory;
-		var nameClass = ObjectItem.GetComponent<IInteractable>().Name;
-		var textForInv = ObjectItem.GetComponent<IInteractable>().SpriteInventory == null
+		var itemName = ObjectItem.GetComponent<IInteractable>().Name;
+		var slotImage = ObjectItem.GetComponent<IInteractable>().SpriteInventory == null
 			? ObjectItem.GetComponent<SpriteRenderer>().sprite
 			: ObjectItem.GetComponent<IInteractable>().SpriteInventory;
 		var newSlot = new InventorySlot
-			{ ObjectName = nameClass, ObjectUI = objectner, ObjectImage = textForInv };
+			{ ObjectName = itemName, ObjectUI = slotUI, ObjectImage = slotImage };
 		// _countSlot grows together with listObjects, so the next slot is named with the next free
 		// index.
 		listObjects.Add(newSlot);
 		_countSlot++;
-		NotificationManager.Instance.ShowNotification($"Предмет \"{nameClass}\" добавлен в инвентарь");
+		NotificationManager.Instance.ShowNotification($"Предмет \"{itemName}\" добавлен в инвентарь");
 	}
 
 	/// <summary>
@@ -76,12 +76,12 @@ public class Inventory : MonoBehaviour
 	/// <summary>
 	/// Метод для поиска объекта в инвентаре для удаления
 	/// </summary>
-	public bool FindItemInInventory(string nameClass)
+	public bool FindItemInInventory(string itemName)
 	{
 		foreach (var slot in listObjects)
 		{
 			// Only the first slot with this name counts. Duplicate names are allowed in the list.
-			if (slot.ObjectName == nameClass)
+			if (slot.ObjectName == itemName)
 			{
 				return true;
 			}
@@ -93,11 +93,11 @@ public class Inventory : MonoBehaviour
 	/// <summary>
 	/// Метод для удаления элемента
 	/// </summary>
-	public void RemoveItemInventory(string nameClass)
+	public void RemoveItemInventory(string itemName)
 	{
 		for (var i = 0; i < listObjects.Count; i++)
 		{
-			if (listObjects[i].ObjectName == nameClass)
+			if (listObjects[i].ObjectName == itemName)
 			{
 				// The rename runs while slot i is still in the list, skipping it. For example,
 				// removing index 1 of [0,1,2] renames the remaining slots to 0 and 1.
@@ -105,7 +105,7 @@ public class Inventory : MonoBehaviour
 				Destroy(listObjects[i].ObjectUI);
 				_countSlot--;
 				listObjects.RemoveAt(i);
-				NotificationManager.Instance.ShowNotification($"Предмет \"{nameClass}\" удалён из инвентаря");
+				NotificationManager.Instance.ShowNotification($"Предмет \"{itemName}\" удалён из инвентаря");
 				// Only the first matching slot is removed. Other slots with the same name stay.
 				break;
 			}

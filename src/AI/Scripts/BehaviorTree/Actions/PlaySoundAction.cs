@@ -7,16 +7,16 @@ namespace AI.Scripts.BehaviorTree.Actions
     /// </summary>
     public class PlaySoundAction : IAction
     {
-        private readonly string _audioSource;
+        private readonly string _soundName;
 
-        public PlaySoundAction(string audioSource)
+        public PlaySoundAction(string soundName)
         {
-            _audioSource = audioSource;
+            _soundName = soundName;
         }
         
         public NodeStatus Tick()
         {
-            SoundService.Play(_audioSource);
+            SoundService.Play(_soundName);
             return NodeStatus.Success;
         }
     }

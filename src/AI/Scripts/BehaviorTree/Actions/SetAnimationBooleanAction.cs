@@ -4,25 +4,24 @@ using UnityEngine;
 namespace AI.Scripts.BehaviorTree.Actions
 {
     /// <summary>
-    /// Sets an animator bool and succeeds in the same tick; the field name is reused for a bool
-    /// parameter.
+    /// Sets an animator bool and succeeds in the same tick.
     /// </summary>
     public class SetAnimationBooleanAction : IAction
     {
         private readonly Animator _animator;
-        private readonly string _triggerName;
+        private readonly string _parameterName;
         private readonly bool _value;
 
-        public SetAnimationBooleanAction(Animator animator, string triggerName, bool value)
+        public SetAnimationBooleanAction(Animator animator, string parameterName, bool value)
         {
             _animator = animator;
-            _triggerName = triggerName;
+            _parameterName = parameterName;
             _value = value;
         }
         
         public NodeStatus Tick()
         {
-            _animator.SetBool(_triggerName, _value);
+            _animator.SetBool(_parameterName, _value);
             return NodeStatus.Success;
         }
 
