@@ -10,7 +10,7 @@ public class DyeDialogueTrigger : DialogueTrigger
     {
         return !HasSolvent() && this.enabled &&
             dialogue != null &&
-            (this.MainCharacterMovement == null || (this.MainCharacterMovement?.enabled ?? false));
+            (this.MainCharacterMovement == null || this.MainCharacterMovement.enabled);
     }
 
     private bool HasSolvent()

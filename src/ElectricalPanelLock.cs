@@ -53,7 +53,6 @@ public class ElectricalPanelLock : MonoBehaviour, IInteractable
    {
       appearedGhost = !appearedGhost;
       //Ghost
-      ghost.SetActive
-         (true);
+      ghost.SetActive(true);
    }
 }

@@ -17,11 +17,11 @@ public class ElevatorPanelUI : MonoBehaviour
     private void OnEnable()
     {
         if (buttonFloor1 != null) 
-            buttonFloor1.onClick.AddListener((() => OnFloorRequested?.Invoke(1)));
+            buttonFloor1.onClick.AddListener(() => OnFloorRequested?.Invoke(1));
         if (buttonFloor2 != null) 
-            buttonFloor2.onClick.AddListener((() => OnFloorRequested?.Invoke(2)));
+            buttonFloor2.onClick.AddListener(() => OnFloorRequested?.Invoke(2));
         if (buttonFloor3 != null) 
-            buttonFloor3.onClick.AddListener((() => OnFloorRequested?.Invoke(3)));
+            buttonFloor3.onClick.AddListener(() => OnFloorRequested?.Invoke(3));
     }
 
     private void OnDisable()

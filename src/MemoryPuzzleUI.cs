@@ -296,9 +296,9 @@ public class MemoryPuzzleUI : MonoBehaviour
         }
         
         isSolving = false; // заблокировать слоты
-        string message = $"У тебя хорошо получилось, ты умная девочка, спасибо, что поиграла со мной! "+
-                         $"Я обещал тебе ключ, держи. А еще я хочу подарить тебе фотографию, " + 
-                         $"я нашел ее на полу.";
+        string message = "У тебя хорошо получилось, ты умная девочка, спасибо, что поиграла со мной! "+
+                         "Я обещал тебе ключ, держи. А еще я хочу подарить тебе фотографию, " + 
+                         "я нашел ее на полу.";
         // The win message appears after a 1 s delay, and one health point is restored at that
         // moment.
         StartCoroutine(ShowMessageWithDelay(message, 5f, "Win", 1f));

@@ -48,7 +48,7 @@ public class MoveMainCharacter : MonoBehaviour
         fadeTransition.SetTrigger("Transition");
         mainCharacter.transform.position = gameRoom.position;
         // Scale is reset to 1,1,1 when leaving, clearing any sprite flip applied in the boss room.
-        mainCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
+        mainCharacter.transform.localScale = Vector3.one;
         // The boss and its health bar are deactivated here, as entry activates them.
         healthController.SetActive(true);
         healthProgressBarController.SetActive(false);

@@ -1,4 +1,6 @@
 using System.Text;
+using AI.Scripts.BehaviorTree;
+using AI.Scripts.BehaviorTree.Common;
 using TMPro;
 using UnityEngine;
 
@@ -60,7 +62,7 @@ namespace Boss.Scripts
         /// Depth-first walk: two spaces per depth level, '+' marks nodes with children and '-'
         /// marks leaves.
         /// </summary>
-        private void BuildDebugString(global::AI.Scripts.BehaviorTree.Common.NodeDebugInfo nodeInfo, int indent)
+        private void BuildDebugString(NodeDebugInfo nodeInfo, int indent)
         {
             for (int i = 0; i < indent; i++)
             {
@@ -93,14 +95,14 @@ namespace Boss.Scripts
             }
         }
 
-        private string GetStatusColorHex(global::AI.Scripts.BehaviorTree.NodeStatus status)
+        private string GetStatusColorHex(NodeStatus status)
         {
             Color color = status switch
             {
-                global::AI.Scripts.BehaviorTree.NodeStatus.None => noneColor,
-                global::AI.Scripts.BehaviorTree.NodeStatus.Running => runningColor,
-                global::AI.Scripts.BehaviorTree.NodeStatus.Success => successColor,
-                global::AI.Scripts.BehaviorTree.NodeStatus.Failure => failureColor,
+                NodeStatus.None => noneColor,
+                NodeStatus.Running => runningColor,
+                NodeStatus.Success => successColor,
+                NodeStatus.Failure => failureColor,
                 _ => Color.white
             };
 
