@@ -39,7 +39,6 @@ public class JobTests : World, IDisposable
         Use("Generator");
     }
 
-    // Job 1
     [Fact]
     public void WalkingAndSprintingMoveThePlayerWithTheFootstepsOfTheFloor()
     {
@@ -78,7 +77,6 @@ public class JobTests : World, IDisposable
         Assert.Equal(played, AudioDevice.Played.Count);
     }
 
-    // Job 2
     [Fact]
     public void TheHintShowsNearWhatCanBeUsedAndInteractActsOnIt()
     {
@@ -92,7 +90,6 @@ public class JobTests : World, IDisposable
         Assert.False(Shown("Hint"));
     }
 
-    // Job 3
     [Fact]
     public void APickupLeavesTheWorldForANamedInventorySlot()
     {
@@ -107,7 +104,6 @@ public class JobTests : World, IDisposable
         Assert.Equal("Предмет \"Взрывчатка\" добавлен в инвентарь", Note);
     }
 
-    // Job 4
     [Fact]
     public void ANoteOpensInTheViewerAndStaysInTheJournal()
     {
@@ -137,7 +133,6 @@ public class JobTests : World, IDisposable
         Assert.False(Shown("JournalWindow"));
     }
 
-    // Job 5
     [Fact]
     public void ZonesSetAndCompleteGoalsAndANotificationHidesAfterFiveSeconds()
     {
@@ -162,7 +157,6 @@ public class JobTests : World, IDisposable
         Assert.Equal("Цель выполнена: Найти доктора", Note);
     }
 
-    // Job 6
     [Fact]
     public void DamageAndHealingShowAsHeartsOrABarAndDeathLoadsTheDeathMenu()
     {
@@ -181,7 +175,6 @@ public class JobTests : World, IDisposable
         Assert.Equal("Вы погибли", Text("DeathText"));
     }
 
-    // Job 7
     [Fact]
     public void GhostsHurtOncePerCooldownPassAndChase()
     {
@@ -222,7 +215,6 @@ public class JobTests : World, IDisposable
         Assert.Equal("♥··", Hearts);
     }
 
-    // Job 9
     [Fact]
     public void TheCanisterPowersTheGeneratorAndTheElevatorTakesThePlayerUp()
     {
@@ -247,7 +239,6 @@ public class JobTests : World, IDisposable
         Assert.Equal(1, Heard("ElevatorMovement"));
     }
 
-    // Job 11
     [Fact]
     public void ThePanelOpensTheHangmanAndTheSolvedWordOpensTheServiceDoor()
     {
@@ -270,7 +261,6 @@ public class JobTests : World, IDisposable
         Assert.Equal(Pos("BoilerEntry"), At);
     }
 
-    // Job 14
     [Fact]
     public void TheShieldPanelOpensAtMostTwoWardsShowingWhatIsInside()
     {
@@ -296,7 +286,6 @@ public class JobTests : World, IDisposable
         Assert.False(Shown("ElectroWindow"));
     }
 
-    // Job 16
     [Fact]
     public void ThePlayerHidesInTheWardrobeUntilTheNextInteract()
     {
@@ -312,7 +301,6 @@ public class JobTests : World, IDisposable
         Assert.False(Shown("Player"));
     }
 
-    // Job 21
     [Fact]
     public void TheMenusStartPauseContinueAndRestartTheGame()
     {
@@ -349,7 +337,6 @@ public class JobTests : World, IDisposable
         Assert.Equal(new[] { "0:Picklock" }, Slots);
     }
 
-    // Job 22
     [Fact]
     public void ARoomPlaysItsSoundAndFadesItOutWhenThePlayerLeaves()
     {
@@ -372,7 +359,6 @@ public class JobTests : World, IDisposable
         Assert.True(music.isPlaying);
     }
 
-    // Job 23
     [Fact]
     public void TheMapCameraFollowsThePlayer()
     {
